@@ -34,7 +34,7 @@ namespace QuickSharp
 
 			// Only the last extension is dropped, so a template named httpd.conf.in yields
 			// httpd.conf, written beside it.
-			String outputFile = Path.ChangeExtension(configFile, String.Empty);
+			String outputFile = Path.ChangeExtension(configFile, null);
 			StreamWriter destFile = new StreamWriter(outputFile, false, Encoding.ASCII);
 			destFile.Write(content);
 			destFile.Close();
