@@ -1,0 +1,34 @@
+namespace QuickSharp.Core
+{
+    /// <summary>
+    /// Names a plug-in that another one depends on.
+    /// </summary>
+    public class Plugin
+    {
+        private string _id;
+        private string _name;
+        private int _version;
+
+        public Plugin(string id, string name, int version)
+        {
+            _id = id;
+            _name = name;
+            _version = version;
+        }
+
+        public string ID
+        {
+            get { return _id; }
+        }
+
+        public string Name
+        {
+            get { return _name; }
+        }
+
+        public int Version
+        {
+            get { return _version; }
+        }
+    }
+}
