@@ -87,6 +87,7 @@ namespace Dralalix.HtmlEditor
             _pagePreviewToggle.Enabled = false;
             _mainForm.MainToolbar.Items.Add(_pagePreviewToggle);
 
+            _applicationManager.RegisterNewDocumentHandler(NewDocument);
             _applicationManager.RegisterOptionsPageFactory(new OptionsPageFactoryHandler(delegate() { return new PreviewOptionsPage(); }));
             IPersistenceManager manager = _applicationManager.GetPersistenceManager(Constants.PLUGIN_NAME);
             // With nothing saved this falls back to 8888, so the registry value is written on

@@ -78,6 +78,9 @@ namespace WeifenLuo.WinFormsUI.Docking
                 return;
             _pages.Remove(content);
             _documents.Remove(content);
+            // Mono's TabControl fails when the page that holds the focus goes, so the focus
+            // moves to the tabs first.
+            _tabs.Focus();
             _tabs.TabPages.Remove(page);
             UpdateActiveDocument(true);
         }
