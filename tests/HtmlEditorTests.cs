@@ -151,7 +151,7 @@ namespace Tests
         public void PreviewOptionsAreStoredAndLayOutTheNextDocument()
         {
             Start();
-            PreviewOptionsPage page = (PreviewOptionsPage)ApplicationManager.GetInstance().OptionsPageFactories.Last()();
+            PreviewOptionsPage page = ApplicationManager.GetInstance().OptionsPageFactories.Select(f => f()).OfType<PreviewOptionsPage>().Last();
             ComboBox modes = Find<ComboBox>(page, page.m_browserModeComboBox);
             Assert.Equal(3, modes.Items.Count);
             Find<CheckBox>(page, page.m_useVerticalSplitCheckBox).Checked = true;

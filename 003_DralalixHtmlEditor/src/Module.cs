@@ -89,6 +89,7 @@ namespace Dralalix.HtmlEditor
 
             _applicationManager.RegisterNewDocumentHandler(NewDocument);
             _applicationManager.RegisterOptionsPageFactory(new OptionsPageFactoryHandler(delegate() { return new PreviewOptionsPage(); }));
+            _applicationManager.RegisterOptionsPageFactory(new OptionsPageFactoryHandler(delegate() { return new Dralalix.Core.HtmlOptionsPage(); }));
             IPersistenceManager manager = _applicationManager.GetPersistenceManager(Constants.PLUGIN_NAME);
             // With nothing saved this falls back to 8888, so the registry value is written on
             // every start.

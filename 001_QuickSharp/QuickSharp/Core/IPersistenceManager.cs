@@ -10,5 +10,7 @@ namespace QuickSharp.Core
         void WriteInt(string key, int value);
         bool ReadBoolean(string key, bool defaultValue);
         void WriteBoolean(string key, bool value);
+        string ReadString(string key, string defaultValue);
+        void WriteString(string key, string value);
     }
 }

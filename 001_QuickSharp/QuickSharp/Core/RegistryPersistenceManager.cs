@@ -37,6 +37,17 @@ namespace QuickSharp.Core
             Write(key, value ? 1 : 0, RegistryValueKind.DWord);
         }
 
+        public string ReadString(string key, string defaultValue)
+        {
+            string value = Read(key) as string;
+            return value ?? defaultValue;
+        }
+
+        public void WriteString(string key, string value)
+        {
+            Write(key, value, RegistryValueKind.String);
+        }
+
         private object Read(string key)
         {
             using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(_keyPath))
