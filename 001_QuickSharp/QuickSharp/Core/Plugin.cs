@@ -15,20 +15,5 @@ namespace QuickSharp.Core
             _name = name;
             _version = version;
         }
-
-        public string ID
-        {
-            get { return _id; }
-        }
-
-        public string Name
-        {
-            get { return _name; }
-        }
-
-        public int Version
-        {
-            get { return _version; }
-        }
     }
 }
