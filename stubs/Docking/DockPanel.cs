@@ -10,8 +10,6 @@ namespace WeifenLuo.WinFormsUI.Docking
     public class DockPanel : Panel
     {
         private TabControl _tabs;
-        private List<DockContent> _documents = new List<DockContent>();
-        private Dictionary<DockContent, TabPage> _pages = new Dictionary<DockContent, TabPage>();
         private IDockContent _activeDocument;
 
         public event EventHandler ActiveDocumentChanged;
@@ -30,7 +28,13 @@ namespace WeifenLuo.WinFormsUI.Docking
         /// </summary>
         public IEnumerable<IDockContent> Documents
         {
-            get { return _documents.ToArray(); }
+            get
+            {
+                List<IDockContent> documents = new List<IDockContent>();
+                foreach (TabPage page in _tabs.TabPages)
+                    documents.Add((IDockContent)page.Tag);
+                return documents;
+            }
         }
 
         public IDockContent ActiveDocument
@@ -40,12 +44,13 @@ namespace WeifenLuo.WinFormsUI.Docking
 
         internal void Add(DockContent content)
         {
-            if (_pages.ContainsKey(content))
+            if (PageOf(content) != null)
             {
                 Select(content);
                 return;
             }
             TabPage page = new TabPage(content.Text);
+            page.Tag = content;
             content.TopLevel = false;
             content.FormBorderStyle = FormBorderStyle.None;
             content.Dock = DockStyle.Fill;
@@ -53,8 +58,6 @@ namespace WeifenLuo.WinFormsUI.Docking
             content.TextChanged += delegate { page.Text = content.Text; };
             content.FormClosed += delegate { Remove(content); };
             content.Disposed += delegate { Remove(content); };
-            _documents.Add(content);
-            _pages.Add(content, page);
             _tabs.TabPages.Add(page);
             content.Show();
             _tabs.SelectedTab = page;
@@ -63,8 +66,8 @@ namespace WeifenLuo.WinFormsUI.Docking
 
         internal void Select(DockContent content)
         {
-            TabPage page;
-            if (_pages.TryGetValue(content, out page))
+            TabPage page = PageOf(content);
+            if (page != null)
             {
                 _tabs.SelectedTab = page;
                 UpdateActiveDocument(false);
@@ -73,11 +76,9 @@ namespace WeifenLuo.WinFormsUI.Docking
 
         private void Remove(DockContent content)
         {
-            TabPage page;
-            if (!_pages.TryGetValue(content, out page))
+            TabPage page = PageOf(content);
+            if (page == null)
                 return;
-            _pages.Remove(content);
-            _documents.Remove(content);
             // Mono's TabControl fails when the page that holds the focus goes, so the focus
             // moves to the tabs first.
             _tabs.Focus();
@@ -85,14 +86,22 @@ namespace WeifenLuo.WinFormsUI.Docking
             UpdateActiveDocument(true);
         }
 
+        /// <summary>
+        /// The tab that shows the content, or null.
+        /// </summary>
+        private TabPage PageOf(DockContent content)
+        {
+            foreach (TabPage page in _tabs.TabPages)
+            {
+                if (page.Tag == content)
+                    return page;
+            }
+            return null;
+        }
+
         private void UpdateActiveDocument(bool always)
         {
-            IDockContent active = null;
-            foreach (KeyValuePair<DockContent, TabPage> pair in _pages)
-            {
-                if (pair.Value == _tabs.SelectedTab)
-                    active = pair.Key;
-            }
+            IDockContent active = _tabs.SelectedTab == null ? null : (IDockContent)_tabs.SelectedTab.Tag;
             if (active == _activeDocument && !always)
                 return;
             _activeDocument = active;
