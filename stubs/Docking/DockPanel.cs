@@ -79,9 +79,13 @@ namespace WeifenLuo.WinFormsUI.Docking
             TabPage page = PageOf(content);
             if (page == null)
                 return;
-            // Mono's TabControl fails when the page that holds the focus goes, so the focus
-            // moves to the tabs first.
+            // Mono's TabControl fails when the page that holds the focus goes, and shows no page
+            // when the selected one goes, so the focus moves to the tabs and the selection to a
+            // neighbour first.
             _tabs.Focus();
+            int index = _tabs.TabPages.IndexOf(page);
+            if (_tabs.SelectedIndex == index && _tabs.TabPages.Count > 1)
+                _tabs.SelectedIndex = index == 0 ? 1 : index - 1;
             _tabs.TabPages.Remove(page);
             UpdateActiveDocument(true);
         }
