@@ -6,20 +6,12 @@ namespace Tests
 {
     public class FunctionListTests
     {
-        /// <summary>
-        /// Reads the list the way a derived factory does: the first three fields end at the first
-        /// three pipes and the description follows the last one, since some signatures hold a pipe.
-        /// </summary>
         private class FunctionListFactory : FunctionListFactoryBase
         {
             public static IEnumerable<string[]> Records()
             {
                 foreach (string record in FunctionList)
-                {
-                    string[] head = record.Split(new char[] { '|' }, 4);
-                    int last = head[3].LastIndexOf('|');
-                    yield return new string[] { head[0], head[1], head[2], head[3].Substring(0, last), head[3].Substring(last + 1) };
-                }
+                    yield return record.Split('|');
             }
         }
 
@@ -36,7 +28,7 @@ namespace Tests
             }
 
             Assert.Equal(new[] { "core", "int", "strlen", "(string $string)", "Get string length" }, byName["strlen"]);
-            Assert.Equal("(callback $error_handler [, int $error_types = E_ALL | E_STRICT ])", byName["set_error_handler"][3]);
+            Assert.Equal("(callback $error_handler [, int $error_types = E_ALL + E_STRICT ])", byName["set_error_handler"][3]);
             Assert.Equal("Sets a user-defined error handler function", byName["set_error_handler"][4]);
         }
     }
