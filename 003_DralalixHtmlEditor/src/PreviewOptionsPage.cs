@@ -30,12 +30,12 @@ namespace Dralalix.HtmlEditor
         public PreviewOptionsPage()
         {
             _applicationManager = ApplicationManager.GetInstance();
-            _persistenceManager = _applicationManager.GetPersistenceManager("Dralalix.HtmlEditor");
+            _persistenceManager = _applicationManager.GetPersistenceManager(Constants.PLUGIN_NAME);
 
             // Read once here; it limits which modes are offered on this page.
             var version = new Browser().Version.Major;
 
-            this.Name = "UI_PAGE_PREVIEW_OPTIONS_PAGE";
+            this.Name = Constants.UI_PAGE_PREVIEW_OPTIONS_PAGE;
             this.PageText = Resources.PreviewOptionsPageText;
             this.GroupText = Resources.PreviewOptionsGroupText;
 
@@ -87,13 +87,13 @@ namespace Dralalix.HtmlEditor
                 this._browserModeComboBox.Items.Add(Resources.BrowserModeIE10All);
             }
 
-            this._useVerticalSplitCheckBox.Checked = _persistenceManager.ReadBoolean("PagePreviewVerticalSplit", false);
-            this._useInvertedSplitCheckBox.Checked = _persistenceManager.ReadBoolean("PagePreviewInvertedSplit", false);
+            this._useVerticalSplitCheckBox.Checked = _persistenceManager.ReadBoolean(Constants.KEY_PAGE_PREVIEW_VERTICAL_SPLIT, false);
+            this._useInvertedSplitCheckBox.Checked = _persistenceManager.ReadBoolean(Constants.KEY_PAGE_PREVIEW_INVERTED_SPLIT, false);
 
             // A stored mode that the installed version does not offer must not select an item that
             // is missing. For example, a stored 9000 gives index 3, but with only three items
             // (count 3) the selection falls back to 0.
-            var browserMode = _persistenceManager.ReadInt("PagePreviewBrowserMode", 8000);
+            var browserMode = _persistenceManager.ReadInt(Constants.KEY_PAGE_PREVIEW_BROWSER_MODE, 8000);
             var i = Array.IndexOf(_browserModes, browserMode);
             // An unknown stored value gives -1 from IndexOf and also falls back to the first item.
             this._browserModeComboBox.SelectedIndex = i != -1 && i < this._browserModeComboBox.Items.Count ? i : 0;
@@ -109,9 +109,9 @@ namespace Dralalix.HtmlEditor
             // the combo box items.
             int browserMode = _browserModes[this._browserModeComboBox.SelectedIndex];
 
-            _persistenceManager.WriteInt("PagePreviewBrowserMode", browserMode);
-            _persistenceManager.WriteBoolean("PagePreviewVerticalSplit", this._useVerticalSplitCheckBox.Checked);
-            _persistenceManager.WriteBoolean("PagePreviewInvertedSplit", this._useInvertedSplitCheckBox.Checked);            
+            _persistenceManager.WriteInt(Constants.KEY_PAGE_PREVIEW_BROWSER_MODE, browserMode);
+            _persistenceManager.WriteBoolean(Constants.KEY_PAGE_PREVIEW_VERTICAL_SPLIT, this._useVerticalSplitCheckBox.Checked);
+            _persistenceManager.WriteBoolean(Constants.KEY_PAGE_PREVIEW_INVERTED_SPLIT, this._useInvertedSplitCheckBox.Checked);            
 
             Module.SetBrowserMode(browserMode);
         }
