@@ -46,9 +46,8 @@ namespace Dralalix.HtmlEditor
 
         public String GetDescription()
         {
-            string sDesc = "Provides HTML text editing services using Scintilla/ScintillaNet";
-            sDesc += " and HTML preview using Internet Explorer.";
-            return (sDesc);
+            return ("Provides HTML text editing services using Scintilla/ScintillaNet"
+                + " and HTML preview using Internet Explorer.");
         }
 
         public List<Plugin> GetDependencies()
@@ -72,10 +71,10 @@ namespace Dralalix.HtmlEditor
 
             // Both extensions share one handler and language; files with other extensions never
             // reach OpenDocument.
-            _applicationManager.RegisterOpenDocumentHandler(Constants.DOCUMENT_TYPE_HTML, (OpenDocumentHandler)OpenDocument);
+            _applicationManager.RegisterOpenDocumentHandler(Constants.DOCUMENT_TYPE_HTML, OpenDocument);
             _documentManager.RegisterDocumentLanguage(Constants.DOCUMENT_TYPE_HTML, Constants.SCINTILLA_LANGUAGE_HTML, Encoding.ASCII);
 
-            _applicationManager.RegisterOpenDocumentHandler(Constants.DOCUMENT_TYPE_HTM, (OpenDocumentHandler)OpenDocument);
+            _applicationManager.RegisterOpenDocumentHandler(Constants.DOCUMENT_TYPE_HTM, OpenDocument);
             _documentManager.RegisterDocumentLanguage(Constants.DOCUMENT_TYPE_HTM, Constants.SCINTILLA_LANGUAGE_HTML, Encoding.ASCII);
 
             _mainForm.ClientWindow.ActiveDocumentChanged += new EventHandler(ClientWindow_ActiveDocumentChanged);
