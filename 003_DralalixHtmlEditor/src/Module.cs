@@ -92,11 +92,11 @@ namespace Dralalix.HtmlEditor
             IPersistenceManager manager = _applicationManager.GetPersistenceManager(Constants.PLUGIN_NAME);
             // With nothing saved this falls back to 8888, so the registry value is written on
             // every start.
-            int oldVal = manager.ReadInt(Constants.KEY_PAGE_PREVIEW_BROWSER_MODE, 8888);
+            int browserMode = manager.ReadInt(Constants.KEY_PAGE_PREVIEW_BROWSER_MODE, 8888);
             // SetBrowserMode names the registry value after _appExeName, so this must be set
             // first. Only the file name is used, not the path.
             _appExeName = Path.GetFileName(Application.ExecutablePath);
-            SetBrowserMode(oldVal);
+            SetBrowserMode(browserMode);
         }
 
         private void ClientWindow_ActiveDocumentChanged(object sender, EventArgs e)
