@@ -8,14 +8,13 @@ namespace QuickSharp.Editor
     using ScintillaNet;
 
     /// <summary>
-    /// The editor's view of document types: the language and encoding registered per extension,
-    /// names for new documents and line-ending detection.
+    /// The editor's view of document types: the encoding registered per extension (the stand-in
+    /// editor has no language to set), names for new documents and line-ending detection.
     /// </summary>
     public class DocumentManager
     {
         private static DocumentManager _instance;
 
-        private Dictionary<string, string> _languages = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private Dictionary<string, Encoding> _encodings = new Dictionary<string, Encoding>(StringComparer.OrdinalIgnoreCase);
         private int _untitledCount;
 
@@ -28,7 +27,6 @@ namespace QuickSharp.Editor
 
         public void RegisterDocumentLanguage(string extension, string language, Encoding encoding)
         {
-            _languages[extension] = language;
             _encodings[extension] = encoding;
         }
 
